@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Victory menu implementation
+/// </summary>
+public class WinMenu : CenteredMenu
+{
+    protected override void DrawGUI()
+    {
+        if (GUILayout.Button("Cool."))
+        {
+            SceneManager.LoadScene("Menu");
+        }
+    }
+}
