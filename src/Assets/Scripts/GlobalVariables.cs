@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using UnityEngine.UI;
 
 public static class DebugOptions
 {

@@ -10,6 +10,7 @@ public class WinMenu : CenteredMenu
     {
         if (GUILayout.Button("Cool."))
         {
+            TheaterMenu.SorryForThisButCheckBackToMainMenu = false;
             SceneManager.LoadScene("Menu");
         }
     }
