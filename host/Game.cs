@@ -59,7 +59,7 @@ public static class Game
                     return Run(int.Parse(argument));
             }
         }
-        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+        catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException)
         {
         }
 

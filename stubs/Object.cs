@@ -13,10 +13,19 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        private bool destroyed;
 
         public static implicit operator bool(Object exists)
         {
-            return exists is not null;
+            return exists is not null && !exists.destroyed;
+        }
+
+        /// <summary>
+        /// Destroys the object: it tests as false from then on
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+            obj.destroyed = true;
         }
 
         /// <summary>

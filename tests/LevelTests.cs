@@ -19,6 +19,11 @@ public class LevelTests
         Player.Play("axis Horizontal 1", "wait 60");
         Assert.True(player.Blocked);
         Assert.Equal(104, player.GetPosition().x, 1);
+
+        Player.Level("1-4");
+        Player.Play("axis Horizontal -1", "wait 15", "axis Horizontal 0", "axis Vertical -1", "wait 7", "axis Horizontal 1", "axis Vertical 0", "axis Horizontal 0");
+        Assert.Equal(15, Player.Body().GetPosition().y, 1);
+        Assert.Equal(-10, Player.Body().GetPosition().x, 1);
     }
 
     [Fact]

@@ -61,6 +61,7 @@ public class MenuTests
         Player.Play("click Options", "click Custom");
         Assert.Contains("field 1: 255\n", Player.Play("type 1 abc"));
         Assert.Contains("field 1: 100\n", Player.Play("type 1 100"));
+        Assert.StartsWith("Commands:", Player.Play("type 99999999999 100"));
     }
 
     [Fact]

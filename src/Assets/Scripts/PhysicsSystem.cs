@@ -302,7 +302,7 @@ public class PhysicsSystem : MonoBehaviour
         {
             for (; done_y != deltaY; done_y--)
             {
-                if (HasCollision(component, new Vector3(startX, startY + done_y - 1), sourceLayerConfiguration, Action.Block) || HasCollision(component, new Vector3(startX, startY + done_y - 1), sourceLayerConfiguration, Action.BlockAllowFromBelow))
+                if (HasCollision(component, new Vector3(startX + done_x, startY + done_y - 1), sourceLayerConfiguration, Action.Block) || HasCollision(component, new Vector3(startX + done_x, startY + done_y - 1), sourceLayerConfiguration, Action.BlockAllowFromBelow))
                 {
                     if (setBlockedFlag)
                     {
@@ -316,7 +316,7 @@ public class PhysicsSystem : MonoBehaviour
         {
             for (; done_y != deltaY; done_y++)
             {
-                if (HasCollision(component, new Vector3(startX, startY + done_y + 1), sourceLayerConfiguration, Action.Block))
+                if (HasCollision(component, new Vector3(startX + done_x, startY + done_y + 1), sourceLayerConfiguration, Action.Block))
                 {
                     if (setBlockedFlag)
                     {

@@ -121,6 +121,7 @@ public class OptionsMenu : CenteredMenu
         boxStyle.normal.background = texture;
 
         GUILayout.Box(string.Empty, boxStyle, GUILayout.Width(50), GUILayout.Height(20));
+        Destroy(texture);
         GUILayout.EndHorizontal();
         return color;
     }
