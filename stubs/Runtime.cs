@@ -70,7 +70,7 @@ namespace UnityEngine
         /// A folder kept between runs, named after the program
         /// </summary>
         public static string persistentDataPath => Directory.CreateDirectory(Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity3d", Assembly.GetEntryAssembly().GetName().Name)).FullName;
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", Assembly.GetEntryAssembly().GetName().Name)).FullName;
 
         public static void Quit()
         {
