@@ -47,7 +47,7 @@ class SplitController : MonoBehaviour
         cam.layer = buttonColor.ToLayerId();
         cam.GetComponent<Camera>().cullingMask |= visibleColors.ToCullingMask();
         cameras[buttonColor] = comp;
-        cam.transform.localPosition = new Vector3(0, 0, -5);
+        cam.transform.localPosition = cameraOffset;
     }
 
     // Update is called once per frame
