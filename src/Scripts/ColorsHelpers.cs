@@ -3,7 +3,7 @@ public static class ColorsHelpers
 {
     public static int ToLayerId(this Colors colors)
     {
-        return 8 + ((int)colors & 0b111);
+        return 8 + (int)(colors & Colors.All);
     }
 
     public static int ToCullingMask(this Colors visibleColors)
