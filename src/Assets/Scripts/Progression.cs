@@ -23,7 +23,7 @@ public static class Progression
 
     private static string SavePath => Path.Combine(Application.persistentDataPath, "progression.save");
 
-    private static ProgressionData CreateInitialOptions()
+    private static ProgressionData CreateInitialProgression()
     {
         var data = new ProgressionData();
         data.UnlockedCharacters.Add("stickman");
@@ -33,7 +33,7 @@ public static class Progression
     private static void Load()
     {
         var path = SavePath;
-        data = CreateInitialOptions();
+        data = CreateInitialProgression();
         if (File.Exists(path))
         {
             JsonUtility.FromJsonOverwrite(File.ReadAllText(path), data);
