@@ -13,7 +13,7 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-        private bool destroyed;
+        internal bool destroyed;
 
         public static implicit operator bool(Object exists)
         {
@@ -201,7 +201,6 @@ namespace UnityEngine
         internal bool awake;
         internal bool started;
         internal bool onEnableCalled;
-        internal bool destroyed;
 
         public void StartCoroutine(IEnumerator routine)
         {
